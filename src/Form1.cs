@@ -144,7 +144,7 @@ namespace Premier_League_Pocket_10
             {
                 partidos.Tables["liga"].Rows[0]["jornadaActual"] = nudJornada.Value.ToString();
             }
-            partidos.WriteXml(path + "\\Partidos10.xml");
+            partidos.WriteXml(path + "/Partidos10.xml");
             txtGoles.Text = "";
             lblMarcador.Text = "0-0";
             golesLocal = 0;
@@ -160,7 +160,7 @@ namespace Premier_League_Pocket_10
             clienteFTP.Password = "CLAVE_FTP_1";
             try
             {
-                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "\\Partidos10t.xml", Global.dirFTP);
+                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10t.xml", Global.dirFTP);
                 MessageBox.Show("Subido Correctamente a nortesoft");
             }
             catch
@@ -174,7 +174,7 @@ namespace Premier_League_Pocket_10
             clienteFTP.Password = "CLAVE_FTP_2";
             try
             {
-                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "\\Partidos10t.xml", Global.dirFTP);
+                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10t.xml", Global.dirFTP);
                 MessageBox.Show("Subido Correctamente a telefonica");
             }
             catch
@@ -188,7 +188,7 @@ namespace Premier_League_Pocket_10
             clienteFTP.Password = "CLAVE_FTP_3";
             try
             {
-                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "\\Partidos10t.xml", Global.dirFTP);
+                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10t.xml", Global.dirFTP);
                 MessageBox.Show("Subido Correctamente a ono");
             }
             catch

@@ -325,32 +325,32 @@ namespace Premier_League_Pocket_10
             }
             this.res = Global.res;
             this.invres = Global.invres;
-            path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             
-            fondo = new Bitmap(path + "\\imagenes\\fondo.png");
-            fondo1 = new Bitmap(path + "\\imagenes\\fondo1.png");
+            fondo = new Bitmap(path + "/imagenes/fondo.png");
+            fondo1 = new Bitmap(path + "/imagenes/fondo1.png");
             banderas = new Image[21];
-            banderas[0] = new Bitmap(path + "\\imagenes\\idiomas\\ingles.png");
-            banderas[1] = new Bitmap(path + "\\imagenes\\idiomas\\espanol.png");
-            banderas[2] = new Bitmap(path + "\\imagenes\\idiomas\\frances.png");
-            banderas[3] = new Bitmap(path + "\\imagenes\\idiomas\\aleman.png");
-            banderas[4] = new Bitmap(path + "\\imagenes\\idiomas\\neerlandes.png");
-            banderas[5] = new Bitmap(path + "\\imagenes\\idiomas\\portugues.png");
-            banderas[6] = new Bitmap(path + "\\imagenes\\idiomas\\hungaro.png");
-            banderas[7] = new Bitmap(path + "\\imagenes\\idiomas\\brasileno.png");
-            banderas[8] = new Bitmap(path + "\\imagenes\\idiomas\\polaco.png");
-            banderas[9] = new Bitmap(path + "\\imagenes\\idiomas\\checo.png");
-            banderas[10] = new Bitmap(path + "\\imagenes\\idiomas\\serbio.png");
-            banderas[11] = new Bitmap(path + "\\imagenes\\idiomas\\italiano.png");
-            banderas[12] = new Bitmap(path + "\\imagenes\\idiomas\\ruso.png");
-            banderas[13] = new Bitmap(path + "\\imagenes\\idiomas\\croata.png");
-            banderas[14] = new Bitmap(path + "\\imagenes\\idiomas\\griego.png");
-            banderas[15] = new Bitmap(path + "\\imagenes\\idiomas\\noruego.png");
-            banderas[16] = new Bitmap(path + "\\imagenes\\idiomas\\chino.png");
-            banderas[17] = new Bitmap(path + "\\imagenes\\idiomas\\danes.png");
-            banderas[18] = new Bitmap(path + "\\imagenes\\idiomas\\gallego.png");
-            banderas[19] = new Bitmap(path + "\\imagenes\\idiomas\\catalan.png");
-            banderas[20] = new Bitmap(path + "\\imagenes\\idiomas\\euskera.png");
+            banderas[0] = new Bitmap(path + "/imagenes/idiomas/ingles.png");
+            banderas[1] = new Bitmap(path + "/imagenes/idiomas/espanol.png");
+            banderas[2] = new Bitmap(path + "/imagenes/idiomas/frances.png");
+            banderas[3] = new Bitmap(path + "/imagenes/idiomas/aleman.png");
+            banderas[4] = new Bitmap(path + "/imagenes/idiomas/neerlandes.png");
+            banderas[5] = new Bitmap(path + "/imagenes/idiomas/portugues.png");
+            banderas[6] = new Bitmap(path + "/imagenes/idiomas/hungaro.png");
+            banderas[7] = new Bitmap(path + "/imagenes/idiomas/brasileno.png");
+            banderas[8] = new Bitmap(path + "/imagenes/idiomas/polaco.png");
+            banderas[9] = new Bitmap(path + "/imagenes/idiomas/checo.png");
+            banderas[10] = new Bitmap(path + "/imagenes/idiomas/serbio.png");
+            banderas[11] = new Bitmap(path + "/imagenes/idiomas/italiano.png");
+            banderas[12] = new Bitmap(path + "/imagenes/idiomas/ruso.png");
+            banderas[13] = new Bitmap(path + "/imagenes/idiomas/croata.png");
+            banderas[14] = new Bitmap(path + "/imagenes/idiomas/griego.png");
+            banderas[15] = new Bitmap(path + "/imagenes/idiomas/noruego.png");
+            banderas[16] = new Bitmap(path + "/imagenes/idiomas/chino.png");
+            banderas[17] = new Bitmap(path + "/imagenes/idiomas/danes.png");
+            banderas[18] = new Bitmap(path + "/imagenes/idiomas/gallego.png");
+            banderas[19] = new Bitmap(path + "/imagenes/idiomas/catalan.png");
+            banderas[20] = new Bitmap(path + "/imagenes/idiomas/euskera.png");
 
             idiomas = new String[21];
             idiomas[0] = "English";
@@ -375,31 +375,31 @@ namespace Premier_League_Pocket_10
             idiomas[19] = "Català";
             idiomas[20] = "Euskera";
 
-            eventoGol = new Bitmap(path + "\\imagenes\\eventos\\gol.png");
-            eventoNoComenzado = new Bitmap(path + "\\imagenes\\eventos\\esperando.png");
-            eventoPrimerTiempo = new Bitmap(path + "\\imagenes\\eventos\\primer.png");
-            eventoDescanso = new Bitmap(path + "\\imagenes\\eventos\\descanso.png");
-            eventoSegundoTiempo = new Bitmap(path + "\\imagenes\\eventos\\segundo.png");
-            eventoFinal = new Bitmap(path + "\\imagenes\\eventos\\final.png");
-            eventoTarjetaA = new Bitmap(path + "\\imagenes\\eventos\\amarilla.png");
-            eventoTarjetaR = new Bitmap(path + "\\imagenes\\eventos\\roja.png");
-            eventoTarjetaAR = new Bitmap(path + "\\imagenes\\eventos\\amariroja.png");
-            eventoProrroga = new Bitmap(path + "\\imagenes\\eventos\\prorroga.png");
-            eventoPenaltis = new Bitmap(path + "\\imagenes\\eventos\\penaltis.png");
+            eventoGol = new Bitmap(path + "/imagenes/eventos/gol.png");
+            eventoNoComenzado = new Bitmap(path + "/imagenes/eventos/esperando.png");
+            eventoPrimerTiempo = new Bitmap(path + "/imagenes/eventos/primer.png");
+            eventoDescanso = new Bitmap(path + "/imagenes/eventos/descanso.png");
+            eventoSegundoTiempo = new Bitmap(path + "/imagenes/eventos/segundo.png");
+            eventoFinal = new Bitmap(path + "/imagenes/eventos/final.png");
+            eventoTarjetaA = new Bitmap(path + "/imagenes/eventos/amarilla.png");
+            eventoTarjetaR = new Bitmap(path + "/imagenes/eventos/roja.png");
+            eventoTarjetaAR = new Bitmap(path + "/imagenes/eventos/amariroja.png");
+            eventoProrroga = new Bitmap(path + "/imagenes/eventos/prorroga.png");
+            eventoPenaltis = new Bitmap(path + "/imagenes/eventos/penaltis.png");
             
-            valrinor = new Bitmap(path + "\\imagenes\\nosotros\\valrinor.png");
-            chin = new Bitmap(path + "\\imagenes\\nosotros\\torlarex.png");
-            ivan = new Bitmap(path + "\\imagenes\\nosotros\\ivan.png");
+            valrinor = new Bitmap(path + "/imagenes/nosotros/valrinor.png");
+            chin = new Bitmap(path + "/imagenes/nosotros/torlarex.png");
+            ivan = new Bitmap(path + "/imagenes/nosotros/ivan.png");
 
-            barra = new Bitmap(path + "\\imagenes\\barra.png");
-            info = new Bitmap(path + "\\imagenes\\info_ppal.png");
-            logo = new Bitmap(path + "\\imagenes\\logo.png");
+            barra = new Bitmap(path + "/imagenes/barra.png");
+            info = new Bitmap(path + "/imagenes/info_ppal.png");
+            logo = new Bitmap(path + "/imagenes/logo.png");
 
             eAviso = EstadoAviso.nada;
 
-            reproductor = new SoundPlayer(path + "\\sonidos\\gol.wav");
+            reproductor = new SoundPlayer(path + "/sonidos/gol.wav");
             reproductor.Load();
-            reproductorBip = new SoundPlayer(path + "\\sonidos\\bip.wav");
+            reproductorBip = new SoundPlayer(path + "/sonidos/bip.wav");
             reproductorBip.Load();
 
             vib = new Led();
@@ -417,89 +417,89 @@ namespace Premier_League_Pocket_10
         public void crearBotones()
         {
             barraInferior = new Boton[6];
-            barraInferior[0] = new Boton(this.path + "\\imagenes\\botones\\actualizar.png", this.path + "\\imagenes\\botones\\actualizarP.png", 0, (this.altoPantalla - 30) * this.res, TipoBoton.check);
+            barraInferior[0] = new Boton(this.path + "/imagenes/botones/actualizar.png", this.path + "/imagenes/botones/actualizarP.png", 0, (this.altoPantalla - 30) * this.res, TipoBoton.check);
             barraInferior[0].BotonMove += new EventHandler(actualizar_BotonMove);
-            barraInferior[1] = new Boton(this.path + "\\imagenes\\botones\\clasificacion.png", this.path + "\\imagenes\\botones\\clasificacionP.png", 40 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
+            barraInferior[1] = new Boton(this.path + "/imagenes/botones/clasificacion.png", this.path + "/imagenes/botones/clasificacionP.png", 40 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
             barraInferior[1].BotonMove += new EventHandler(clasificacion_BotonMove);
-            barraInferior[2] = new Boton(this.path + "\\imagenes\\botones\\jornadas.png", this.path + "\\imagenes\\botones\\jornadasP.png", 80 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
+            barraInferior[2] = new Boton(this.path + "/imagenes/botones/jornadas.png", this.path + "/imagenes/botones/jornadasP.png", 80 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
             barraInferior[2].BotonMove += new EventHandler(partidos_BotonMove);
-            barraInferior[3] = new Boton(this.path + "\\imagenes\\botones\\info.png", this.path + "\\imagenes\\botones\\infoP.png", 120 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
+            barraInferior[3] = new Boton(this.path + "/imagenes/botones/info.png", this.path + "/imagenes/botones/infoP.png", 120 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
             barraInferior[3].BotonMove += new EventHandler(info_BotonMove);
-            barraInferior[4] = new Boton(this.path + "\\imagenes\\botones\\live.png", this.path + "\\imagenes\\botones\\liveP.png", 160 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
+            barraInferior[4] = new Boton(this.path + "/imagenes/botones/live.png", this.path + "/imagenes/botones/liveP.png", 160 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
             barraInferior[4].BotonMove += new EventHandler(live_BotonMove);
-            Image[] img = { new Bitmap(path + "\\imagenes\\botones\\animacion\\live1.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live2.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live3.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live4.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live5.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live6.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live7.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live8.png")};
-            Image[] imgP = { new Bitmap(path + "\\imagenes\\botones\\animacion\\live1p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live2p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live3p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live4p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live5p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live6p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live7p.png"),
-                              new Bitmap(path + "\\imagenes\\botones\\animacion\\live8p.png")};
+            Image[] img = { new Bitmap(path + "/imagenes/botones/animacion/live1.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live2.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live3.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live4.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live5.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live6.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live7.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live8.png")};
+            Image[] imgP = { new Bitmap(path + "/imagenes/botones/animacion/live1p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live2p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live3p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live4p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live5p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live6p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live7p.png"),
+                              new Bitmap(path + "/imagenes/botones/animacion/live8p.png")};
             barraInferior[4].animacion = img;
             barraInferior[4].animacionPulsado = imgP;
-            barraInferior[5] = new Boton(this.path + "\\imagenes\\botones\\salir.png", this.path + "\\imagenes\\botones\\salirP.png", 200 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
+            barraInferior[5] = new Boton(this.path + "/imagenes/botones/salir.png", this.path + "/imagenes/botones/salirP.png", 200 * this.res, (this.altoPantalla - 30) * this.res, TipoBoton.check);
             barraInferior[5].BotonMove += new EventHandler(salir_BotonMove);
 
-            volver = new Boton(this.path + "\\imagenes\\botones\\principal.png", this.path + "\\imagenes\\botones\\principalP.png", (this.anchoPantalla - 30) * this.res, 0, TipoBoton.normal);
+            volver = new Boton(this.path + "/imagenes/botones/principal.png", this.path + "/imagenes/botones/principalP.png", (this.anchoPantalla - 30) * this.res, 0, TipoBoton.normal);
             volver.BotonUp += new EventHandler(volver_BotonUp);
 
-            volverPartidos = new Boton(this.path + "\\imagenes\\botones\\atras.png", this.path + "\\imagenes\\botones\\atrasP.png", (this.anchoPantalla - 60) * this.res, 0, TipoBoton.normal);
+            volverPartidos = new Boton(this.path + "/imagenes/botones/atras.png", this.path + "/imagenes/botones/atrasP.png", (this.anchoPantalla - 60) * this.res, 0, TipoBoton.normal);
             volverPartidos.BotonUp += new EventHandler(volverPartidos_BotonUp);
 
-            volverEquipos = new Boton(this.path + "\\imagenes\\botones\\atras.png", this.path + "\\imagenes\\botones\\atrasP.png", (this.anchoPantalla - 60) * this.res, 0, TipoBoton.normal);
+            volverEquipos = new Boton(this.path + "/imagenes/botones/atras.png", this.path + "/imagenes/botones/atrasP.png", (this.anchoPantalla - 60) * this.res, 0, TipoBoton.normal);
             volverEquipos.BotonUp += new EventHandler(volverEquipos_BotonUp);
 
-            acercade = new Boton(this.path + "\\imagenes\\botones\\acerca.png", this.path + "\\imagenes\\botones\\acercaP.png", (this.anchoPantalla - 30) * this.res, 0, TipoBoton.normal);
+            acercade = new Boton(this.path + "/imagenes/botones/acerca.png", this.path + "/imagenes/botones/acercaP.png", (this.anchoPantalla - 30) * this.res, 0, TipoBoton.normal);
             acercade.BotonUp += new EventHandler(acercade_BotonUp);
 
-            opciones = new Boton(this.path + "\\imagenes\\botones\\idioma.png", this.path + "\\imagenes\\botones\\idiomaP.png", (this.anchoPantalla - 60) * this.res, 0, TipoBoton.normal);
+            opciones = new Boton(this.path + "/imagenes/botones/idioma.png", this.path + "/imagenes/botones/idiomaP.png", (this.anchoPantalla - 60) * this.res, 0, TipoBoton.normal);
             opciones.BotonUp += new EventHandler(opciones_BotonUp);
 
-            administrar = new Boton(this.path + "\\imagenes\\botones\\administrar.png", this.path + "\\imagenes\\botones\\administrarP.png", 0, 0, TipoBoton.normal);
+            administrar = new Boton(this.path + "/imagenes/botones/administrar.png", this.path + "/imagenes/botones/administrarP.png", 0, 0, TipoBoton.normal);
             administrar.BotonUp += new EventHandler(administrar_BotonUp);
 
-            actualizar = new Boton(this.path + "\\imagenes\\botones\\actualizarG.png", this.path + "\\imagenes\\botones\\actualizarGP.png", (this.anchoPantalla - 75) * this.res / 2, (this.altoPantalla - 75) * this.res / 2, TipoBoton.normal);
+            actualizar = new Boton(this.path + "/imagenes/botones/actualizarG.png", this.path + "/imagenes/botones/actualizarGP.png", (this.anchoPantalla - 75) * this.res / 2, (this.altoPantalla - 75) * this.res / 2, TipoBoton.normal);
             actualizar.BotonUp += new EventHandler(actualizar_BotonUp);
 
-            salir = new Boton(this.path + "\\imagenes\\botones\\salirG.png", this.path + "\\imagenes\\botones\\salirGP.png", (this.anchoPantalla - 75) * this.res / 2, (this.altoPantalla - 75) * this.res / 2, TipoBoton.normal);
+            salir = new Boton(this.path + "/imagenes/botones/salirG.png", this.path + "/imagenes/botones/salirGP.png", (this.anchoPantalla - 75) * this.res / 2, (this.altoPantalla - 75) * this.res / 2, TipoBoton.normal);
             salir.BotonUp += new EventHandler(salir_BotonUp);
 
-            anterior = new Boton(this.path + "\\imagenes\\botones\\anterior.png", this.path + "\\imagenes\\botones\\anteriorP.png", 0, 0, TipoBoton.normal);
+            anterior = new Boton(this.path + "/imagenes/botones/anterior.png", this.path + "/imagenes/botones/anteriorP.png", 0, 0, TipoBoton.normal);
             anterior.BotonUp += new EventHandler(anterior_BotonUp);
 
-            siguiente = new Boton(this.path + "\\imagenes\\botones\\siguiente.png", this.path + "\\imagenes\\botones\\siguienteP.png", 30 * this.res, 0, TipoBoton.normal);
+            siguiente = new Boton(this.path + "/imagenes/botones/siguiente.png", this.path + "/imagenes/botones/siguienteP.png", 30 * this.res, 0, TipoBoton.normal);
             siguiente.BotonUp += new EventHandler(siguiente_BotonUp);
 
-            donar = new Boton(this.path + "\\imagenes\\botones\\donar.png", this.path + "\\imagenes\\botones\\donarP.png", (this.anchoPantalla - 66 - 20) * this.res, (this.altoPantalla - 34 - 32 - 10) * this.res, TipoBoton.normal);
+            donar = new Boton(this.path + "/imagenes/botones/donar.png", this.path + "/imagenes/botones/donarP.png", (this.anchoPantalla - 66 - 20) * this.res, (this.altoPantalla - 34 - 32 - 10) * this.res, TipoBoton.normal);
             donar.BotonUp += new EventHandler(donar_BotonUp);
 
-            guardar = new Boton(this.path + "\\imagenes\\botones\\guardar.png", this.path + "\\imagenes\\botones\\guardarP.png", (this.anchoPantalla - 150) * this.res / 2, (40 + anchoCeldaIdioma * numeroCeldasIdioma + 5) * this.res, TipoBoton.normal);
+            guardar = new Boton(this.path + "/imagenes/botones/guardar.png", this.path + "/imagenes/botones/guardarP.png", (this.anchoPantalla - 150) * this.res / 2, (40 + anchoCeldaIdioma * numeroCeldasIdioma + 5) * this.res, TipoBoton.normal);
             guardar.BotonUp += new EventHandler(guardar_BotonUp);
 
-            equipo = new Boton(this.path + "\\imagenes\\botones\\equipos.png", this.path + "\\imagenes\\botones\\equiposP.png", 0, 0, TipoBoton.check);
+            equipo = new Boton(this.path + "/imagenes/botones/equipos.png", this.path + "/imagenes/botones/equiposP.png", 0, 0, TipoBoton.check);
             equipo.BotonMove += new EventHandler(equipo_BotonMove);
             this.equipo.pulsar();
-            pichichi = new Boton(this.path + "\\imagenes\\botones\\pichichi.png", this.path + "\\imagenes\\botones\\pichichiP.png", 30 * this.res, 0, TipoBoton.check);
+            pichichi = new Boton(this.path + "/imagenes/botones/pichichi.png", this.path + "/imagenes/botones/pichichiP.png", 30 * this.res, 0, TipoBoton.check);
             pichichi.BotonMove += new EventHandler(pichichi_BotonMove);
 
-            live = new Boton(this.path + "\\imagenes\\botones\\liveOFF.png", path + "\\imagenes\\botones\\liveON.png", 0, 0, TipoBoton.swich);
+            live = new Boton(this.path + "/imagenes/botones/liveOFF.png", path + "/imagenes/botones/liveON.png", 0, 0, TipoBoton.swich);
             live.BotonUp += new EventHandler(live_BotonUp);
 
-            sonido = new Boton(this.path + "\\imagenes\\botones\\suenaOFF.png", this.path + "\\imagenes\\botones\\suenaON.png", 55 * this.res, 0, TipoBoton.swich);
+            sonido = new Boton(this.path + "/imagenes/botones/suenaOFF.png", this.path + "/imagenes/botones/suenaON.png", 55 * this.res, 0, TipoBoton.swich);
             sonido.BotonUp += new EventHandler(sonido_BotonUp);
 
-            vibracion = new Boton(this.path + "\\imagenes\\botones\\vibraOFF.png", this.path + "\\imagenes\\botones\\vibraON.png", 110 * this.res, 0, TipoBoton.swich);
+            vibracion = new Boton(this.path + "/imagenes/botones/vibraOFF.png", this.path + "/imagenes/botones/vibraON.png", 110 * this.res, 0, TipoBoton.swich);
             vibracion.BotonUp += new EventHandler(vibracion_BotonUp);
 
-            Ihora = new Bitmap(path + "\\imagenes\\hora.png");
+            Ihora = new Bitmap(path + "/imagenes/hora.png");
         }
 
         private void actualizar_BotonMove(object sender, System.EventArgs e)
@@ -631,18 +631,18 @@ namespace Premier_League_Pocket_10
 
         private void actualizar_BotonUp(object sender, System.EventArgs e)
         {
-            actualizado = download("http://" + Global.dirFTP + ".feeds.example/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", true, true);
+            actualizado = download("http://" + Global.dirFTP + ".feeds.example/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", true, true);
             if (!actualizado)
             {
-                actualizado = download("http://203.0.113.21/cuatr2/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", true, false);
+                actualizado = download("http://203.0.113.21/cuatr2/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", true, false);
             }
             if (!actualizado)
             {
-                actualizado = download("http://webs.mirror.example/user/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", true, true);
+                actualizado = download("http://webs.mirror.example/user/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", true, true);
             }
             if (this.actualizado)
             {
-                File.Copy(path + "\\Partidos10.tmp", path + "\\Partidos10.xml", true);
+                File.Copy(path + "/Partidos10.tmp", path + "/Partidos10.xml", true);
                 this.estado = Estado.carga;
                 if (this.eEventos.Equals(EstadoEventos.activado))
                 {
@@ -853,7 +853,7 @@ namespace Premier_League_Pocket_10
             try
             {
                 equiposDS = new DataSet("Equipos");
-                equiposDS.ReadXml(path + "\\Equipos10.xml");
+                equiposDS.ReadXml(path + "/Equipos10.xml");
                 
                 DataTable tTimeZone = equiposDS.Tables["TimeZone"];
                 idiomaBD = int.Parse(equiposDS.Tables["Idioma"].Rows[0]["numero"].ToString());
@@ -877,7 +877,7 @@ namespace Premier_League_Pocket_10
                     String copas = equiposDS.Tables["Equipo"].Rows[i]["copas"].ToString();
                     String champions = equiposDS.Tables["Equipo"].Rows[i]["champions"].ToString();
                     String uefa = equiposDS.Tables["Equipo"].Rows[i]["uefa"].ToString();
-                    Equipo equipo = new Equipo(nombre, path + "\\imagenes\\equipos\\" + imagen + ".png", path + "\\imagenes\\estadios\\e_" + imagen + ".png", year, estadio, ligas, copas, champions, uefa);
+                    Equipo equipo = new Equipo(nombre, path + "/imagenes/equipos/" + imagen + ".png", path + "/imagenes/estadios/e_" + imagen + ".png", year, estadio, ligas, copas, champions, uefa);
                     equipos.Add(equipo);
                     clasificacion.equipos.Add(equipo);
                 }
@@ -885,7 +885,7 @@ namespace Premier_League_Pocket_10
 
                 
                 partidosDS = new DataSet("Partidos");
-                leerXmlSeguro(partidosDS, path + "\\Partidos10.xml");
+                leerXmlSeguro(partidosDS, path + "/Partidos10.xml");
                 numeroPartidos = partidosDS.Tables["Partido"].Rows.Count;
                 partidos = new Partido[numeroPartidos];
                 int ultimaJornada = -1;
@@ -949,18 +949,18 @@ namespace Premier_League_Pocket_10
                     Application.Exit();
                     return;
                 }
-                bool descargado = download("http://" + Global.dirFTP + ".feeds.example/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", false, false);
+                bool descargado = download("http://" + Global.dirFTP + ".feeds.example/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", false, false);
                 if (!descargado)
                 {
-                    descargado = download("http://203.0.113.21/cuatr2/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", false, false);
+                    descargado = download("http://203.0.113.21/cuatr2/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", false, false);
                 }
                 if (!descargado)
                 {
-                    descargado = download("http://webs.mirror.example/user/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", false, false);
+                    descargado = download("http://webs.mirror.example/user/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", false, false);
                 }
                 if (descargado)
                 {
-                    File.Copy(path + "\\Partidos10.tmp", path + "\\Partidos10.xml", true);
+                    File.Copy(path + "/Partidos10.tmp", path + "/Partidos10.xml", true);
                 }
                 cargarDatos();
                 return;
@@ -2563,7 +2563,7 @@ namespace Premier_League_Pocket_10
         private void guardarConfig()
         {
             equiposDS.Tables["Idioma"].Rows[0]["numero"] = indiceIdioma;
-            equiposDS.WriteXml(this.path + "\\Equipos10.xml");
+            equiposDS.WriteXml(this.path + "/Equipos10.xml");
         }
 
         private void leerXmlSeguro(DataSet ds, String fichero)
@@ -2755,17 +2755,17 @@ namespace Premier_League_Pocket_10
 
         private bool actualizarEventos(string url)
         {
-            bool r = download(url, path + "\\Eventos10.tmp", false, false);
+            bool r = download(url, path + "/Eventos10.tmp", false, false);
             if (r)
             {
                 if (eEventos.Equals(EstadoEventos.activado))
                 {
-                    File.Copy(path + "\\Eventos10.tmp", path + "\\Eventos10.xml", true);
+                    File.Copy(path + "/Eventos10.tmp", path + "/Eventos10.xml", true);
                     indiceEvento = 0;
                     DataSet aux = new DataSet("eventos");
                     try
                     {
-                        leerXmlSeguro(aux, path + "\\Eventos10.xml");
+                        leerXmlSeguro(aux, path + "/Eventos10.xml");
                         ultimoEvento = 0;
                         try
                         {
@@ -2802,18 +2802,18 @@ namespace Premier_League_Pocket_10
 
         private void actualizarPartidos()
         {
-            bool correcto = download("http://" + Global.dirFTP + ".feeds.example/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", false, false);
+            bool correcto = download("http://" + Global.dirFTP + ".feeds.example/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", false, false);
             if (!correcto)
             {
-                correcto = download("http://203.0.113.21/cuatr2/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", false, false);
+                correcto = download("http://203.0.113.21/cuatr2/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", false, false);
             }
             if (!correcto)
             {
-                correcto = download("http://webs.mirror.example/user/" + Global.dirFTP + "/Partidos10.xml", path + "\\Partidos10.tmp", false, false);
+                correcto = download("http://webs.mirror.example/user/" + Global.dirFTP + "/Partidos10.xml", path + "/Partidos10.tmp", false, false);
             }
             if (correcto)
             {
-                File.Copy(path + "\\Partidos10.tmp", path + "\\Partidos10.xml", true);
+                File.Copy(path + "/Partidos10.tmp", path + "/Partidos10.xml", true);
                 timerCarga = new System.Threading.Timer(new TimerCallback(onTimerCarga), this, 0, -1);
             }
         }
