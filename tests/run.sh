@@ -5,7 +5,7 @@ cd "$(dirname "$0")/.."
 if [ "$(id -u)" = 0 ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel libmono-system-windows-forms4.0-cil \
-        libgdiplus xvfb xauth python3-pyftpdlib >/dev/null
+        libgdiplus xvfb xauth python3-pyftpdlib matchbox-window-manager >/dev/null
 fi
 dotnet build tests -v q -nologo
 runner="$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
