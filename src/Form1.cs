@@ -160,7 +160,7 @@ namespace Premier_League_Pocket_10
             clienteFTP.Password = "CLAVE_FTP_1";
             try
             {
-                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10t.xml", Global.dirFTP);
+                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10.xml", Global.dirFTP);
                 MessageBox.Show("Subido Correctamente a nortesoft");
             }
             catch
@@ -174,7 +174,7 @@ namespace Premier_League_Pocket_10
             clienteFTP.Password = "CLAVE_FTP_2";
             try
             {
-                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10t.xml", Global.dirFTP);
+                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10.xml", Global.dirFTP);
                 MessageBox.Show("Subido Correctamente a telefonica");
             }
             catch
@@ -188,7 +188,7 @@ namespace Premier_League_Pocket_10
             clienteFTP.Password = "CLAVE_FTP_3";
             try
             {
-                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10t.xml", Global.dirFTP);
+                clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10.xml", Global.dirFTP);
                 MessageBox.Show("Subido Correctamente a ono");
             }
             catch

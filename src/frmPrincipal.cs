@@ -835,7 +835,8 @@ namespace Premier_League_Pocket_10
         private static void onTimerCarga(Object o)
         {
             frmPrincipal miPadre = (frmPrincipal)o;
-            miPadre.cargarDatos();
+            //En su propio hilo: un aviso de cargarDatos en un hilo del pool deja colgadas las descargas en Mono
+            new Thread(miPadre.cargarDatos).Start();
         }
 
         public void cargarDatos()
