@@ -21,7 +21,10 @@ namespace Premier_League_Pocket_10
             {
                 foreach (Partido partido in partidos)
                 {
-                    equipo.juega(partido);
+                    if (partido.local.Equals(equipo.nombre) || partido.visitante.Equals(equipo.nombre))
+                    {
+                        equipo.juega(partido);
+                    }
                 }
             }
         }

@@ -19,9 +19,10 @@ public class ReglasTests
     public void VictoriaEmpateYPartidoSinJugar()
     {
         Grupo g = new Grupo("Clasificacion");
-        Equipo a = Club("A"), b = Club("B");
+        Equipo a = Club("A"), b = Club("B"), c = Club("C");
         g.equipos.Add(a);
         g.equipos.Add(b);
+        g.equipos.Add(c);
         g.partidos.Add(Jugado("A", "B", "2-1", ""));
         g.partidos.Add(Jugado("B", "A", "1-1", ""));
         g.partidos.Add(Jugado("A", "B", "-", ""));
@@ -29,6 +30,7 @@ public class ReglasTests
 
         Assert.Equal(new[] { 4, 2, 1, 1, 0, 3, 2 }, new[] { a.puntos, a.jugados, a.victorias, a.empates, a.derrotas, a.golesFavor, a.golesContra });
         Assert.Equal(new[] { 1, 2, 0, 1, 1, 2, 3 }, new[] { b.puntos, b.jugados, b.victorias, b.empates, b.derrotas, b.golesFavor, b.golesContra });
+        Assert.Equal(0, c.jugados);
     }
 
     [Fact]

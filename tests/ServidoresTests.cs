@@ -56,6 +56,17 @@ public class ServidoresTests : IClassFixture<Feed>
     }
 
     [Fact]
+    public void InicioConDatosRotosLosDescargaDelFeed()
+    {
+        PartidosEnElFeed("1.0");
+        File.WriteAllText(Pantalla.Dir + "/Partidos10.xml", "<Partidos><Partido>");
+        using (Pantalla p = Pantalla.Abrir(Estado.principal))
+        {
+            Assert.Equal("Lyon", Lider(p));
+        }
+    }
+
+    [Fact]
     public void ActualizarSinRespuestaAvisaYConservaLosDatos()
     {
         File.Delete(feed.Fichero("Partidos10.xml"));
