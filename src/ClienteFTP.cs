@@ -26,7 +26,6 @@ namespace Premier_League_Pocket_10
                     FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://" + Host + "/" + directorio + "/" + Path.GetFileName(fichero));
                     request.Method = WebRequestMethods.Ftp.UploadFile;
                     request.Credentials = new NetworkCredential(Username, Password);
-                    request.Proxy = null;
                     byte[] datos = File.ReadAllBytes(fichero);
                     using (Stream stream = request.GetRequestStream())
                     {
