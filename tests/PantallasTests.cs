@@ -91,6 +91,28 @@ public class PantallasTests
     }
 
     [Fact]
+    public void SalirApagaElDirectoYCierra()
+    {
+        Pantalla.Datos(1);
+        using (Pantalla p = Pantalla.Abrir(Estado.principal))
+        {
+            p.Show(); // among the open forms Application.Exit closes, as under Application.Run
+            p.Barra(4);
+            p.Tocar(55, 30);
+            System.Threading.Thread hilo = p.Campo<System.Threading.Thread>("hilo");
+            Assert.True(hilo.IsAlive);
+            p.Barra(5);
+            Assert.Equal(Estado.salir, p.Estado);
+            p.Pintar();
+            p.Tocar(240, 320);
+            Assert.False(hilo.IsAlive);
+            Assert.Equal(EstadoEventos.desactivado, p.Campo<EstadoEventos>("eEventos"));
+            Assert.True(p.IsDisposed);
+            System.Windows.Forms.Application.DoEvents(); // takes the quit message Application.Exit posts, which would end a later test's message box
+        }
+    }
+
+    [Fact]
     public void ClasificacionLlevaALaFichaDelClub()
     {
         using (Pantalla p = ConResultados())
