@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
+using System.Configuration;
 
 namespace Premier_League_Pocket_10
 {
@@ -156,8 +157,8 @@ namespace Premier_League_Pocket_10
 
             ClienteFTP clienteFTP = new ClienteFTP();
             clienteFTP.Host = "ftp.nortesoft.example";
-            clienteFTP.Username = "USUARIO_FTP_1";
-            clienteFTP.Password = "CLAVE_FTP_1";
+            clienteFTP.Username = ConfigurationManager.AppSettings["usuarioFTP1"];
+            clienteFTP.Password = ConfigurationManager.AppSettings["claveFTP1"];
             try
             {
                 clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10.xml", Global.dirFTP);
@@ -170,8 +171,8 @@ namespace Premier_League_Pocket_10
 
             clienteFTP = new ClienteFTP();
             clienteFTP.Host = "ftp.sitiodos.example";
-            clienteFTP.Username = "USUARIO_FTP_2";
-            clienteFTP.Password = "CLAVE_FTP_2";
+            clienteFTP.Username = ConfigurationManager.AppSettings["usuarioFTP2"];
+            clienteFTP.Password = ConfigurationManager.AppSettings["claveFTP2"];
             try
             {
                 clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10.xml", Global.dirFTP);
@@ -184,8 +185,8 @@ namespace Premier_League_Pocket_10
 
             clienteFTP = new ClienteFTP();
             clienteFTP.Host = "webs.ono.com";
-            clienteFTP.Username = "USUARIO_FTP_3";
-            clienteFTP.Password = "CLAVE_FTP_3";
+            clienteFTP.Username = ConfigurationManager.AppSettings["usuarioFTP3"];
+            clienteFTP.Password = ConfigurationManager.AppSettings["claveFTP3"];
             try
             {
                 clienteFTP.Ejecutar_FTP(ClienteFTP.Comando.enviar, path + "/Partidos10.xml", Global.dirFTP);

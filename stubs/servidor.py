@@ -5,7 +5,7 @@ its two mirrors, and the three FTP servers), which can't be had here. One folder
 - HTTP, as the proxy the program reaches through http_proxy: a GET for any host's
   .../<dir>/<file> answers <folder>/<dir>/<file>, or 404.
 - FTP (pyftpdlib, Debian's python3-pyftpdlib): the three user names and passwords of
-  frmMeterResultados; an upload to /<dir>/<file> is stored as <folder>/<dir>/<file>.
+  src/App.config; an upload to /<dir>/<file> is stored as <folder>/<dir>/<file>.
 
 So what the administrator uploads is what Update and Live download.
 Usage: /usr/bin/python3 stubs/servidor.py FOLDER [HTTP_PORT=8765] [FTP_PORT=2121]
