@@ -137,6 +137,8 @@ namespace Premier_League_Pocket_10
                 {
                     partidos.Tables["Partido"].Rows[i]["marcador"] = lblMarcador.Text;
                     partidos.Tables["Partido"].Rows[i]["goles"] = txtGoles.Text;
+                    partidosJornada[cboPartido.Items.IndexOf(cboPartido.Text)] = new Partido("0", partidos.Tables["Partido"].Rows[i]["local"].ToString(),
+                        partidos.Tables["Partido"].Rows[i]["visitante"].ToString(), lblMarcador.Text, txtGoles.Text, "", "", "", "", (int)nudJornada.Value);
 
                     
                 }
@@ -327,6 +329,8 @@ namespace Premier_League_Pocket_10
             txtGoles.Text = partidosJornada[cboPartido.SelectedIndex].goles;
             lblMarcador.Text = partidosJornada[cboPartido.SelectedIndex].resultado;
             if (lblMarcador.Text == "-") lblMarcador.Text = "0-0";
+            golesLocal = partidosJornada[cboPartido.SelectedIndex].golLocal;
+            golesVisitante = partidosJornada[cboPartido.SelectedIndex].golVisit;
         }
     }
 }
