@@ -106,6 +106,8 @@ namespace Premier_League_Pocket_10
 
         private DataSet eventosDS;
 
+        private object cerrojoEventos = new object();
+
         private EstadoEventos eEventos;
 
         private bool movimiento;
@@ -727,7 +729,7 @@ namespace Premier_League_Pocket_10
             }
             else
             {
-                lock (this.eventosDS)
+                lock (this.cerrojoEventos)
                 {
                     this.eventosDS = new DataSet("eventos");
                 }
@@ -1520,7 +1522,7 @@ namespace Premier_League_Pocket_10
                 case EstadoEventos.activado:
                     try
                     {
-                        lock (eventosDS)
+                        lock (cerrojoEventos)
                         {
                             for (int i = 0; i < celdasEvento.Length && i < eventosDS.Tables["evento"].Rows.Count - 1; i++)
                             {
@@ -2192,7 +2194,7 @@ namespace Premier_League_Pocket_10
                         this.indiceEvento++;
                         try
                         {
-                            lock (eventosDS)
+                            lock (cerrojoEventos)
                             {
                                 if (eventosDS.Tables["evento"].Rows.Count - 1 >= celdasEvento.Length)
                                 {
@@ -2641,16 +2643,18 @@ namespace Premier_League_Pocket_10
                 Cursor.Current = Cursors.WaitCursor;
                 Cursor.Show();
             }
+            WebResponse response = null;
+            FileStream fs = null;
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.Timeout = 30000;
                 request.KeepAlive = false;
-                WebResponse response = request.GetResponse();
+                response = request.GetResponse();
                 Stream resStream = response.GetResponseStream();
                 BinaryReader br = new BinaryReader(resStream);
                 int bufferSize = 512;
-                FileStream fs = File.Open(path, FileMode.Create);
+                fs = File.Open(path, FileMode.Create);
                 BinaryWriter w = new BinaryWriter(fs);
                 byte[] b = new byte[bufferSize];
                 int K;
@@ -2671,6 +2675,14 @@ namespace Premier_League_Pocket_10
             }
             catch
             {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
+                if (response != null)
+                {
+                    response.Close();
+                }
                 if (mostrarAviso)
                 {
                     MessageBox.Show(idioma.errorActualizar);
@@ -2776,7 +2788,7 @@ namespace Premier_League_Pocket_10
                             }
                         }
                         catch { }
-                        lock (this.eventosDS)
+                        lock (this.cerrojoEventos)
                         {
                             this.eventosDS = aux;
                         }
@@ -2786,12 +2798,15 @@ namespace Premier_League_Pocket_10
                             {
                                 break;
                             }
+                            if (i == 0)
+                            {
+                                new Thread(actualizarPartidos).Start();
+                            }
                             if (this.eventosDS.Tables["evento"].Rows[i]["tevento"].ToString().Equals("GOL"))
                             {
                                 this.avisarGol();
+                                break;
                             }
-                            new Thread(actualizarPartidos).Start();
-                            break;
                         }
                         this.ultimaActualizacion = DateTime.Now.ToString();
                     }

@@ -1,6 +1,10 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Premier_League_Pocket_10;
 using Xunit;
 
@@ -85,10 +89,70 @@ public class ServidoresTests : IClassFixture<Feed>
     }
 
     [Fact]
+    public void ActualizarTrasUnaDescargaCortadaLaTraeDelEspejo()
+    {
+        PartidosEnElFeed("1.0");
+        TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
+        proxy.Start();
+        new Thread(() => CortarElFeed(proxy)) { IsBackground = true }.Start();
+        IWebProxy anterior = WebRequest.DefaultWebProxy;
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
+        try
+        {
+            using (Pantalla p = Pantalla.Abrir(Estado.principal))
+            {
+                p.Barra(0);
+                using (Avisos avisos = new Avisos())
+                {
+                    p.Tocar(240, 320);
+                    Assert.Equal(new[] { p.Textos.errorActualizar, p.Textos.actualizado }, avisos.Esperar(2));
+                }
+                p.Esperar(Estado.principal);
+                Assert.Equal("Lyon", Lider(p));
+            }
+        }
+        finally
+        {
+            WebRequest.DefaultWebProxy = anterior;
+            proxy.Stop();
+        }
+    }
+
+    /// <summary>A proxy that cuts the feed host's answer off mid-download and passes the mirrors' requests on to the stand-in.</summary>
+    static void CortarElFeed(TcpListener proxy)
+    {
+        try
+        {
+            while (true)
+            {
+                using (TcpClient cliente = proxy.AcceptTcpClient())
+                {
+                    byte[] peticion = new byte[8192];
+                    int n = cliente.GetStream().Read(peticion, 0, peticion.Length);
+                    if (Encoding.ASCII.GetString(peticion, 0, n).Contains(".feeds.example/"))
+                    {
+                        byte[] cortada = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\n400\r\n<Partidos>");
+                        cliente.GetStream().Write(cortada, 0, cortada.Length);
+                        continue;
+                    }
+                    using (TcpClient feed = new TcpClient("127.0.0.1", 8765))
+                    {
+                        feed.GetStream().Write(peticion, 0, n);
+                        feed.GetStream().CopyTo(cliente.GetStream());
+                    }
+                }
+            }
+        }
+        catch (SocketException)
+        {
+        }
+    }
+
+    [Fact]
     public void DirectoListaEventosAvisaDelGolYDescargaLosPartidos()
     {
         PartidosEnElFeed("1.0");
-        File.WriteAllText(feed.Fichero("Eventos10.xml"), "<eventos>" +
+        File.WriteAllText(feed.Fichero("Eventos10.xml"), "<eventos>" + Evento(4, "TarjetaA", "Toto [Caen]", "0-2", 75) +
             Evento(3, "GOL", "Lisandro (Lyon)", "0-2", 70) + Evento(2, "GOL", "Lisandro (Lyon)", "0-1", 20) + Evento(1, "NoComenzado", "", "0-0", 0) +
             "</eventos>");
         TextWriter consola = Console.Out;
@@ -108,7 +172,7 @@ public class ServidoresTests : IClassFixture<Feed>
                     System.Threading.Thread.Sleep(100);
                 }
                 Assert.Equal("Lyon", Lider(p));
-                Assert.Equal(3, p.Campo<DataSet>("eventosDS").Tables["evento"].Rows.Count);
+                Assert.Equal(4, p.Campo<DataSet>("eventosDS").Tables["evento"].Rows.Count);
                 p.Pintar();
                 Assert.Equal(2, leds.ToString().Split(new[] { "Led 1: On" }, StringSplitOptions.None).Length - 1);
 
