@@ -49,6 +49,7 @@ namespace Premier_League_Pocket_10
 
         public void setTextColor(Color color)
         {
+            brocha.Dispose();
             brocha = new SolidBrush(color);
         }   
         public void pintar(Graphics g)

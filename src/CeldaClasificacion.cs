@@ -51,6 +51,7 @@ namespace Premier_League_Pocket_10
         public void pintar(Graphics g)
         {
             Color colorTexto = Color.White;
+            brocha.Dispose();
             brocha = new SolidBrush(colorTexto);
             Pen pen = new Pen(colorTexto, res);
             g.DrawLine(pen, posX, posY, posX + lenX, posY);
@@ -72,6 +73,7 @@ namespace Premier_League_Pocket_10
             g.DrawString(derrotas, font, brocha, 189 * res, y2, sfDerecha);
             g.DrawString(golesFavor, font, brocha, 213 * res, y2, sfDerecha);
             g.DrawString(golesContra, font, brocha, 235 * res, y2, sfDerecha);
+            pen.Dispose();
             
            
 

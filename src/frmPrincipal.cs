@@ -556,6 +556,7 @@ namespace Premier_League_Pocket_10
             //Si estoy en idioma sin guardar fijo el indice
             if (estado.Equals(Estado.idioma))
             {
+                indiceIdioma = idiomaAnterior;
                 establecerIdioma(idiomaAnterior);
             }
             estado = Estado.principal;
@@ -1186,9 +1187,12 @@ namespace Premier_League_Pocket_10
                     estadoC = idioma.cargando + "...";
                     break;
             }
+            f.Dispose();
             f = new Font(FontFamily.GenericMonospace, 14, FontStyle.Bold);
             cargando = (cargando + 1) % 4;
             g.DrawString(estadoC, f, br, 50 * res, (altoPantalla - 120) * res);
+            f.Dispose();
+            br.Dispose();
         }
 
         private void pintarPrincipal(Graphics g)
@@ -1279,7 +1283,7 @@ namespace Premier_League_Pocket_10
             for (int i = 0; i < celdasClasificacion.Length; i++)
             {
                 Equipo e = clasificacion.equipos[i + posClasificacion];
-                if (posClasificacion < 10)
+                if (i + posClasificacion + 1 < 10)
                 {
                     celdasClasificacion[i].pos = " " + (i + posClasificacion + 1);
                 }

@@ -90,7 +90,7 @@ namespace Premier_League_Pocket_10
             this.lenY = this.normal.Height / Global.invres;
             this.tipoBoton = tipoBoton;
             this.transparent = new ImageAttributes();
-            Color.FromArgb(166, 18, 18);
+            this.transparent.SetColorKey(Color.FromArgb(166, 18, 18), Color.FromArgb(166, 18, 18));
         }
 
         public void down(int x, int y)

@@ -63,11 +63,12 @@ namespace Premier_League_Pocket_10
             this.brocha = new SolidBrush(Color.White);
             this.lapiz = new Pen(Color.White, this.res);
             this.transparent = new ImageAttributes();
-            Color.FromArgb(166, 18, 18);
+            this.transparent.SetColorKey(Color.FromArgb(166, 18, 18), Color.FromArgb(166, 18, 18));
         }
 
         public void setTextColor(Color color)
         {
+            this.brocha.Dispose();
             this.brocha = new SolidBrush(color);
         }
 

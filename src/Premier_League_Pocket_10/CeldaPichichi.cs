@@ -51,11 +51,12 @@ namespace Premier_League_Pocket_10
             this.brocha = new SolidBrush(Color.White);
             this.lapiz = new Pen(Color.White, this.res);
             this.transparent = new ImageAttributes();
-            Color.FromArgb(166, 18, 18);
+            this.transparent.SetColorKey(Color.FromArgb(166, 18, 18), Color.FromArgb(166, 18, 18));
         }
 
         public void setTextColor(Color color)
         {
+            this.brocha.Dispose();
             this.brocha = new SolidBrush(color);
         }
 
@@ -65,7 +66,10 @@ namespace Premier_League_Pocket_10
             g.DrawLine(this.lapiz, this.posX, this.posY + this.lenY, this.posX + this.lenX, this.posY + this.lenY);
             if (this.pintarFondo)
             {
-                g.FillRectangle(new SolidBrush(Color.White), this.posX, this.posY + 1, this.lenX, this.lenY - this.res);
+                using (SolidBrush fondo = new SolidBrush(Color.White))
+                {
+                    g.FillRectangle(fondo, this.posX, this.posY + 1, this.lenX, this.lenY - this.res);
+                }
             }
             int realY = this.posY + this.lenY / 4;
             g.DrawString(this.textoI, this.font, this.brocha, (float)(10 * this.res), (float)realY, this.sfIzquierda);
