@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Runtime.CompilerServices;
 
 namespace Premier_League_Pocket_10
 {
@@ -26,50 +25,11 @@ namespace Premier_League_Pocket_10
 
         private TipoBoton tipoBoton;
 
-        private EventHandler botonDown;
-        public event EventHandler BotonDown
-        {
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            add
-            {
-                this.botonDown = (EventHandler)Delegate.Combine(this.botonDown, value);
-            }
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            remove
-            {
-                this.botonDown = (EventHandler)Delegate.Remove(this.botonDown, value);
-            }
-        }
+        public event EventHandler BotonDown;
 
-        private EventHandler botonMove;
-        public event EventHandler BotonMove
-        {
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            add
-            {
-                this.botonMove = (EventHandler)Delegate.Combine(this.botonMove, value);
-            }
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            remove
-            {
-                this.botonMove = (EventHandler)Delegate.Remove(this.botonMove, value);
-            }
-        }
+        public event EventHandler BotonMove;
 
-        private EventHandler botonUp;
-        public event EventHandler BotonUp
-        {
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            add
-            {
-                this.botonUp = (EventHandler)Delegate.Combine(this.botonUp, value);
-            }
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            remove
-            {
-                this.botonUp = (EventHandler)Delegate.Remove(this.botonUp, value);
-            }
-        }
+        public event EventHandler BotonUp;
         
         public Image[] animacion;
 
@@ -100,9 +60,9 @@ namespace Premier_League_Pocket_10
                 if (x > this.posX && x < this.posX + this.lenX && y > this.posY && y < this.posY + this.lenY)
                 {
                     this.activo = true;
-                    if (this.botonDown != null)
+                    if (this.BotonDown != null)
                     {
-                        this.botonDown(this, null);
+                        this.BotonDown(this, null);
                     }
                 }
                 else
@@ -119,9 +79,9 @@ namespace Premier_League_Pocket_10
                 if (x > this.posX && x < this.posX + this.lenX && y > this.posY && y < this.posY + this.lenY)
                 {
                     this.activo = true;
-                    if (this.botonMove != null)
+                    if (this.BotonMove != null)
                     {
-                        this.botonMove(this, null);
+                        this.BotonMove(this, null);
                     }
                 }
                 else
@@ -137,9 +97,9 @@ namespace Premier_League_Pocket_10
             {
                 if (x > this.posX && x < this.posX + this.lenX && y > this.posY && y < this.posY + this.lenY)
                 {
-                    if (this.botonUp != null)
+                    if (this.BotonUp != null)
                     {
-                        this.botonUp(this, null);
+                        this.BotonUp(this, null);
                     }
                     if (!this.tipoBoton.Equals(TipoBoton.check))
                     {
@@ -156,9 +116,9 @@ namespace Premier_League_Pocket_10
                 if (x > this.posX && x < this.posX + this.lenX && y > this.posY && y < this.posY + this.lenY)
                 {
                     this.activo = !this.activo;
-                    if (this.botonUp != null)
+                    if (this.BotonUp != null)
                     {
-                        this.botonUp(this, null);
+                        this.BotonUp(this, null);
                     }
                 }
             }
