@@ -82,12 +82,12 @@ namespace Premier_League_Pocket_10
             {
                 g.DrawImage(this.icono, new Rectangle(this.res, realY, 25 * this.res, 25 * this.res), 0, 0, this.icono.Width, this.icono.Height, GraphicsUnit.Pixel, this.transparent);
             }
-            g.DrawString(this.L1_textoI, this.fontG, this.brocha, (float)(30 * this.res), (float)realY, this.sfIzquierda);
-            g.DrawString(this.L1_textoD, this.fontG, this.brocha, (float)(this.lenX - 5 * this.res), (float)realY, this.sfDerecha);
-            g.DrawString(this.L1_textoC, this.fontG, this.brocha, (float)(this.lenX / 2 + 10 * this.res), (float)realY, this.sfCentrado);
-            g.DrawString(this.L2_textoI, fontP, this.brocha, (float)(30 * this.res), (float)realY2, this.sfIzquierda);
-            g.DrawString(this.L2_textoD, fontP, this.brocha, (float)(this.lenX - 5 * this.res), (float)realY2, this.sfDerecha);
-            g.DrawString(this.L2_textoC, fontP, this.brocha, (float)(this.lenX / 2 + 10 * this.res), (float)realY2, this.sfCentrado);
+            g.DrawString(this.L1_textoI, this.fontG, this.brocha, 30 * this.res, realY, this.sfIzquierda);
+            g.DrawString(this.L1_textoD, this.fontG, this.brocha, this.lenX - 5 * this.res, realY, this.sfDerecha);
+            g.DrawString(this.L1_textoC, this.fontG, this.brocha, this.lenX / 2 + 10 * this.res, realY, this.sfCentrado);
+            g.DrawString(this.L2_textoI, fontP, this.brocha, 30 * this.res, realY2, this.sfIzquierda);
+            g.DrawString(this.L2_textoD, fontP, this.brocha, this.lenX - 5 * this.res, realY2, this.sfDerecha);
+            g.DrawString(this.L2_textoC, fontP, this.brocha, this.lenX / 2 + 10 * this.res, realY2, this.sfCentrado);
         }
 
         public bool tocada(int x, int y)

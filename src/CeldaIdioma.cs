@@ -78,9 +78,9 @@ namespace Premier_League_Pocket_10
             {
                 g.DrawImage(this.bandera, new Rectangle(10 * this.res, this.posY + (this.lenY - 23 * this.res) / 2, 39 * this.res, 23 * this.res), 0, 0, this.bandera.Width, this.bandera.Height, GraphicsUnit.Pixel, this.transparent);
             }
-            g.DrawString(this.textoI, this.font, this.brocha, (float)(60 * this.res), (float)realY, this.sfIzquierda);
-            g.DrawString(this.textoD, this.font, this.brocha, (float)(this.lenX - 10 * this.res), (float)realY, this.sfDerecha);
-            g.DrawString(this.textoC, this.font, this.brocha, (float)(this.lenX / 2), (float)realY, this.sfCentrado);
+            g.DrawString(this.textoI, this.font, this.brocha, 60 * this.res, realY, this.sfIzquierda);
+            g.DrawString(this.textoD, this.font, this.brocha, this.lenX - 10 * this.res, realY, this.sfDerecha);
+            g.DrawString(this.textoC, this.font, this.brocha, this.lenX / 2, realY, this.sfCentrado);
         }
 
         public bool tocada(int x, int y)

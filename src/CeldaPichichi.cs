@@ -72,9 +72,9 @@ namespace Premier_League_Pocket_10
                 }
             }
             int realY = this.posY + this.lenY / 4;
-            g.DrawString(this.textoI, this.font, this.brocha, (float)(10 * this.res), (float)realY, this.sfIzquierda);
-            g.DrawString(this.textoD, this.font, this.brocha, (float)(this.lenX - 10 * this.res), (float)realY, this.sfDerecha);
-            g.DrawString(this.textoC, this.font, this.brocha, (float)(this.lenX / 2), (float)realY, this.sfCentrado);
+            g.DrawString(this.textoI, this.font, this.brocha, 10 * this.res, realY, this.sfIzquierda);
+            g.DrawString(this.textoD, this.font, this.brocha, this.lenX - 10 * this.res, realY, this.sfDerecha);
+            g.DrawString(this.textoC, this.font, this.brocha, this.lenX / 2, realY, this.sfCentrado);
         }
 
         public bool tocada(int x, int y)
