@@ -1247,11 +1247,11 @@ namespace Premier_League_Pocket_10
 
             f = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
             br = new SolidBrush(Color.White);
-            g.DrawString(idioma.pulseActualizar, f, br, (float)anchoPantalla * res / 2, (float)(altoPantalla * res / 4), sfCentrado);
+            g.DrawString(idioma.pulseActualizar, f, br, anchoPantalla * res / 2, altoPantalla * res / 4, sfCentrado);
             br = new SolidBrush(Color.DarkRed);
-            g.DrawString(idioma.atencion, f, br, (float)anchoPantalla * res/ 2, (float)altoPantalla * res - 120*res, sfCentrado);
+            g.DrawString(idioma.atencion, f, br, anchoPantalla * res/ 2, altoPantalla * res - 120*res, sfCentrado);
             br = new SolidBrush(Color.White);
-            g.DrawString(idioma.infoActualizar, f, br, (float)anchoPantalla * res / 2, (float)altoPantalla * res - 100*res, sfCentrado);
+            g.DrawString(idioma.infoActualizar, f, br, anchoPantalla * res / 2, altoPantalla * res - 100*res, sfCentrado);
 
 
             for (int i = 0; i < this.barraInferior.Length; i++)
@@ -1651,14 +1651,14 @@ namespace Premier_League_Pocket_10
                 case EstadoEventos.desactivado:
                     f = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Bold);
                     br = new SolidBrush(Color.DarkRed);
-                    g.DrawString(idioma.atencion, f, br, (float)anchoPantalla * res / 2, (float)altoPantalla * res / 2 - 13*res, sfCentrado);
+                    g.DrawString(idioma.atencion, f, br, anchoPantalla * res / 2, altoPantalla * res / 2 - 13*res, sfCentrado);
                     br = new SolidBrush(Color.White);
                     f = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
-                    g.DrawString(idioma.infoLive, f, br, (float)anchoPantalla * res / 2, (float)altoPantalla * res / 2, sfCentrado);
+                    g.DrawString(idioma.infoLive, f, br, anchoPantalla * res / 2, altoPantalla * res / 2, sfCentrado);
                     break;
             }
             //Pintar hora
-            g.DrawString(DateTime.Now.ToString("HH:mm"), fh, br, (float)179*res, (float)10 * res);
+            g.DrawString(DateTime.Now.ToString("HH:mm"), fh, br, 179 * res, 10 * res);
 
             for (int i = 0; i < this.barraInferior.Length; i++)
             {
@@ -1679,8 +1679,8 @@ namespace Premier_League_Pocket_10
 
             f = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
             br = new SolidBrush(Color.White);
-            g.DrawString(idioma.pulseSalir, f, br, (float)anchoPantalla * res / 2, (float)(altoPantalla * res / 4), sfCentrado);
-            g.DrawString(idioma.infoDonacion, f, br, (float)anchoPantalla * res / 2, (float)altoPantalla * res - 120 * res, sfCentrado);
+            g.DrawString(idioma.pulseSalir, f, br, anchoPantalla * res / 2, altoPantalla * res / 4, sfCentrado);
+            g.DrawString(idioma.infoDonacion, f, br, anchoPantalla * res / 2, altoPantalla * res - 120 * res, sfCentrado);
             donar.draw(g);
             g.DrawImage(logo, new Rectangle(10*res, altoPantalla * res - (logo.Height/invres) - (barra.Height / invres) - 15*res, logo.Width / invres, logo.Height / invres), 0, 0, logo.Width, logo.Height, GraphicsUnit.Pixel, transparent);
 
@@ -1705,9 +1705,9 @@ namespace Premier_League_Pocket_10
 
             f = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
             br = new SolidBrush(Color.White);
-            g.DrawString(idioma.desarrollado, f, br, (float)anchoPantalla * res / 2, 40*res, sfCentrado);
+            g.DrawString(idioma.desarrollado, f, br, anchoPantalla * res / 2, 40*res, sfCentrado);
             g.DrawString("Juan Pérez", f, br, 10 * res, 130 * res, sfIzquierda);
-            g.DrawString("Kitoblanco", f, br, (float)anchoPantalla * res / 2, 130 * res, sfCentrado);
+            g.DrawString("Kitoblanco", f, br, anchoPantalla * res / 2, 130 * res, sfCentrado);
             g.DrawString("Luis Gómez", f, br, (anchoPantalla - 10) * res, 130 * res, sfDerecha);
             
             f = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Underline);
@@ -1812,28 +1812,28 @@ namespace Premier_League_Pocket_10
                 }
                 ano = "" + d.Year;
                 String horaV = dia + "/" + mes + "/" + ano + " - " + hora + ":" + minuto;
-                g.DrawString(horaV, f, br, (float)((anchoPantalla * res) / 2), (float)30*res, sfCentrado);
+                g.DrawString(horaV, f, br, anchoPantalla * res / 2, 30 * res, sfCentrado);
             }
             else
             {
-                g.DrawString(jornadas[clasificacion.partidos[this.indicePartido].jornada - 1].fecha, f, br, (float)((anchoPantalla*res) / 2), (float)30*res, sfCentrado);
+                g.DrawString(jornadas[clasificacion.partidos[this.indicePartido].jornada - 1].fecha, f, br, anchoPantalla*res / 2, 30 * res, sfCentrado);
             }
             switch (clasificacion.partidos[this.indicePartido].parte)
             {
                 case "Tiempo1":
-                    g.DrawString(idioma.primerTiempo, f, br, (float)((anchoPantalla * res) / 2), (float)45*res, sfCentrado);
+                    g.DrawString(idioma.primerTiempo, f, br, anchoPantalla * res / 2, 45 * res, sfCentrado);
                     break;
                 case "Descanso":
-                    g.DrawString(idioma.descanso, f, br, (float)((anchoPantalla * res) / 2), (float)45 * res, sfCentrado);
+                    g.DrawString(idioma.descanso, f, br, anchoPantalla * res / 2, 45 * res, sfCentrado);
                     break;
                 case "Tiempo2":
-                    g.DrawString(idioma.segundoTiempo, f, br, (float)((anchoPantalla * res) / 2), (float)45 * res, sfCentrado);
+                    g.DrawString(idioma.segundoTiempo, f, br, anchoPantalla * res / 2, 45 * res, sfCentrado);
                     break;
                 case "Final":
-                    g.DrawString(idioma.final, f, br, (float)((anchoPantalla * res) / 2), (float)45 * res, sfCentrado);
+                    g.DrawString(idioma.final, f, br, anchoPantalla * res / 2, 45 * res, sfCentrado);
                     break;
             }
-            g.DrawString(clasificacion.partidos[this.indicePartido].resultado, fMarcador, br, (float)((anchoPantalla * res) / 2), (float)80 * res, sfCentrado);
+            g.DrawString(clasificacion.partidos[this.indicePartido].resultado, fMarcador, br, anchoPantalla * res / 2, 80 * res, sfCentrado);
             g.DrawString(clasificacion.partidos[this.indicePartido].local, f, br, 10 * res, 60 * res, sfIzquierda);
             for (int i = 0; i < this.numeroEquipos; i++)
             {
@@ -1843,7 +1843,7 @@ namespace Premier_League_Pocket_10
                     break;
                 }
             }
-            g.DrawString(clasificacion.partidos[this.indicePartido].visitante, f, br, (float)(anchoPantalla - 10)*res, 60*res, sfDerecha);
+            g.DrawString(clasificacion.partidos[this.indicePartido].visitante, f, br, (anchoPantalla - 10) * res, 60*res, sfDerecha);
             for (int i = 0; i < this.numeroEquipos; i++)
             {
                 if (this.equipos[i].nombre.Equals(clasificacion.partidos[this.indicePartido].visitante))
