@@ -251,7 +251,7 @@ namespace Premier_League_Pocket_10
             this.ResumeLayout(false);
         }
 
-        #region Construtores
+        #region Constructores
         public frmPrincipal()
         {
             idioma = new Idioma();
@@ -264,8 +264,8 @@ namespace Premier_League_Pocket_10
 
             InitializeComponent();
 
-            int res = ClientSize.Height;
-            if (res == 800)
+            int alto = ClientSize.Height;
+            if (alto == 800)
             {
                 this.numeroCeldasEvento = 10;
                 this.numeroCeldasIdioma = 9;
@@ -277,7 +277,7 @@ namespace Premier_League_Pocket_10
                 Global.invres = 1;
                 Global.res = 2;
             }
-            if (res == 854)
+            if (alto == 854)
             {
                 this.numeroCeldasEvento = 11;
                 this.numeroCeldasIdioma = 10;
@@ -289,7 +289,7 @@ namespace Premier_League_Pocket_10
                 Global.invres = 1;
                 Global.res = 2;
             }
-            if (res == 400)
+            if (alto == 400)
             {
                 this.numeroCeldasEvento = 10;
                 this.numeroCeldasIdioma = 9;
@@ -301,7 +301,7 @@ namespace Premier_League_Pocket_10
                 Global.invres = 2;
                 Global.res = 1;
             }
-            if (res == 640)
+            if (alto == 640)
             {
                 this.numeroCeldasEvento = 8;
                 this.numeroCeldasIdioma = 7;
@@ -313,7 +313,7 @@ namespace Premier_League_Pocket_10
                 Global.invres = 1;
                 Global.res = 2;
             }
-            if (res == 320)
+            if (alto == 320)
             {
                 this.numeroCeldasEvento = 8;
                 this.numeroCeldasIdioma = 7;
@@ -1092,7 +1092,7 @@ namespace Premier_League_Pocket_10
                 {
                     posAnimacion = 0;
                 }
-                this.barraInferior[4].posAnimacion = (int)Math.Floor((double)(posAnimacion / 2));
+                this.barraInferior[4].posAnimacion = posAnimacion / 2;
             }
         }
         #endregion
@@ -1107,12 +1107,10 @@ namespace Premier_League_Pocket_10
             {
                 backBuffer = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
                 this.transparent = new ImageAttributes();
-                Color black = Color.Black;
-                this.transparent.SetColorKey(black, black);
+                this.transparent.SetColorKey(Color.Black, Color.Black);
             }
 
-            Graphics g = Graphics.FromImage(backBuffer);
-            try
+            using (Graphics g = Graphics.FromImage(backBuffer))
             {
                 g.Clear(Color.Black);
 
@@ -1137,7 +1135,7 @@ namespace Premier_League_Pocket_10
                         pintarInfo(g);
                         break;
                     case Estado.live:
-                        pintarHora(g);
+                        pintarLive(g);
                         break;
                     case Estado.salir:
                         pintarSalir(g);
@@ -1152,14 +1150,9 @@ namespace Premier_League_Pocket_10
                         pintarEquipos(g);
                         break;
                     case Estado.partido:
-                        pintarPartidos(g);
+                        pintarPartido(g);
                         break;
                 }
-            }
-            finally
-            {
-                if (g != null)
-                    g.Dispose();
             }
             e.Graphics.DrawImage(backBuffer, 0, 0);
         }
@@ -1505,7 +1498,7 @@ namespace Premier_League_Pocket_10
             }
         }
 
-        private void pintarHora(Graphics g)
+        private void pintarLive(Graphics g)
         {
             g.DrawImage(this.fondo1, new Rectangle(0, altoPantalla * res - (fondo.Height / invres), anchoPantalla * res, fondo.Height / invres), 0, 0, fondo.Width, fondo.Height, GraphicsUnit.Pixel, transparent);
             g.DrawImage(barra, new Rectangle(0, 0, barra.Width / invres, barra.Height / invres), 0, 0, barra.Width, barra.Height, GraphicsUnit.Pixel, transparent);
@@ -1759,7 +1752,7 @@ namespace Premier_League_Pocket_10
             }
         }
 
-        private void pintarPartidos(Graphics g)
+        private void pintarPartido(Graphics g)
         {
             g.DrawImage(this.fondo1, new Rectangle(0, altoPantalla * res - (fondo.Height / invres), anchoPantalla * res, fondo.Height / invres), 0, 0, fondo.Width, fondo.Height, GraphicsUnit.Pixel, transparent);
             g.DrawImage(barra, new Rectangle(0, 0, barra.Width / invres, barra.Height / invres), 0, 0, barra.Width, barra.Height, GraphicsUnit.Pixel, transparent);
@@ -2724,7 +2717,7 @@ namespace Premier_League_Pocket_10
         private void activaEventos()
         {
             eEventos = EstadoEventos.activado;
-            hilo = new Thread(refrecoEventos);
+            hilo = new Thread(refrescoEventos);
             hilo.Priority = ThreadPriority.AboveNormal;
             hilo.Start();
         }
@@ -2737,7 +2730,7 @@ namespace Premier_League_Pocket_10
             hilo.Abort();
         }
 
-        private void refrecoEventos()
+        private void refrescoEventos()
         {
             while (this.eEventos.Equals(EstadoEventos.activado))
             {
