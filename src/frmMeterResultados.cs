@@ -57,12 +57,12 @@ namespace Premier_League_Pocket_10
                 if (!golesCargados)
                 {
                     string goles = partidos.Tables["Partido"].Rows[i]["goles"].ToString();
-                    cargarJugaddores(goles, partidos.Tables["Partido"].Rows[i]["local"].ToString(), partidos.Tables["Partido"].Rows[i]["visitante"].ToString());
+                    cargarJugadores(goles, partidos.Tables["Partido"].Rows[i]["local"].ToString(), partidos.Tables["Partido"].Rows[i]["visitante"].ToString());
                 }
             }
         }
 
-        private void cargarJugaddores(string goles, string local, string visitante)
+        private void cargarJugadores(string goles, string local, string visitante)
         {
             string aux;
             string anterior = "0-0";
@@ -224,7 +224,7 @@ namespace Premier_League_Pocket_10
                 }
                 else
                 {
-                    txtGoles.Text = lblMarcador.Text + " " + txtJugador.Text; ;
+                    txtGoles.Text = lblMarcador.Text + " " + txtJugador.Text;
                     txtJugador.Text = "";
                 }
             }
@@ -237,16 +237,16 @@ namespace Premier_League_Pocket_10
                 {
                     if (listLocal.SelectedIndex != -1)
                     {
-                        txtGoles.Text = txtGoles.Text.ToString() + ";" + lblMarcador.Text + " " + listLocal.Items[listLocal.SelectedIndex];
+                        txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " " + listLocal.Items[listLocal.SelectedIndex];
                     }
                     else
                     {
-                        txtGoles.Text = txtGoles.Text.ToString() + ";" + lblMarcador.Text + " ";
+                        txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " ";
                     }
                 }
                 else
                 {
-                    txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " " + txtJugador.Text; ;
+                    txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " " + txtJugador.Text;
                     txtJugador.Text = "";
                 }
             }
@@ -271,7 +271,7 @@ namespace Premier_League_Pocket_10
                 }
                 else
                 {
-                    txtGoles.Text = lblMarcador.Text + " " + txtJugador.Text; ;
+                    txtGoles.Text = lblMarcador.Text + " " + txtJugador.Text;
                     txtJugador.Text = "";
                 }
             }
@@ -284,16 +284,16 @@ namespace Premier_League_Pocket_10
                 {
                     if (listVisitante.SelectedIndex != -1)
                     {
-                        txtGoles.Text = txtGoles.Text.ToString() + ";" + lblMarcador.Text + " " + listVisitante.Items[listVisitante.SelectedIndex];
+                        txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " " + listVisitante.Items[listVisitante.SelectedIndex];
                     }
                     else
                     {
-                        txtGoles.Text = txtGoles.Text.ToString() + ";" + lblMarcador.Text + " ";
+                        txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " ";
                     }
                 }
                 else
                 {
-                    txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " " + txtJugador.Text; ;
+                    txtGoles.Text = txtGoles.Text + ";" + lblMarcador.Text + " " + txtJugador.Text;
                     txtJugador.Text = "";
                 }
             }
@@ -306,11 +306,11 @@ namespace Premier_League_Pocket_10
 
             if (cboPartido.SelectedIndex == -1) return;
 
-            string local = cboPartido.Text;
-            int separador = local.IndexOf(" - ");
+            string partido = cboPartido.Text;
+            int separador = partido.IndexOf(" - ");
             if (separador < 0) return;
-            string equipo1 = local.Substring(0, separador);
-            string equipo2 = local.Substring(separador + 3);
+            string equipo1 = partido.Substring(0, separador);
+            string equipo2 = partido.Substring(separador + 3);
 
            
             for (int i = 0; i < goleadores.Count; i++)
