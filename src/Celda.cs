@@ -42,8 +42,7 @@ namespace Premier_League_Pocket_10
             brocha = new SolidBrush(Color.White);
             lapiz = new Pen(Color.White, res);
             transparent = new ImageAttributes();
-            Color transparente = Color.Black;
-            transparent.SetColorKey(transparente, transparente);
+            transparent.SetColorKey(Color.Black, Color.Black);
             
         }
 

@@ -4,9 +4,6 @@ namespace Premier_League_Pocket_10
 {
     public class Global
     {
-        public Global()
-        {
-        }
         public static string version = "1.0";
         public static Color colorTitulo = Color.White;
         public static int res = 2;

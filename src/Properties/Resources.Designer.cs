@@ -12,18 +12,11 @@ namespace Ligue1_Pocket_10.Properties
         {
             get
             {
-                global::System.Resources.ResourceManager manager;
                 if (object.ReferenceEquals(Resources.resourceMan, null))
                 {
-                    global::System.Resources.ResourceManager resourceManager = new global::System.Resources.ResourceManager("Ligue1_Pocket_10.Properties.Resources", typeof(Resources).Assembly);
-                    Resources.resourceMan = resourceManager;
-                    manager = resourceManager;
+                    Resources.resourceMan = new global::System.Resources.ResourceManager("Ligue1_Pocket_10.Properties.Resources", typeof(Resources).Assembly);
                 }
-                else
-                {
-                    manager = Resources.resourceMan;
-                }
-                return manager;
+                return Resources.resourceMan;
             }
         }
 
